@@ -447,7 +447,7 @@ namespace PageSpeedOptimizer.WinUI
         {
             if (!Directory.Exists(txtPath.Text))
             {
-                FolderBrowserDialog1.SelectedPath = Application.ExecutablePath;
+                FolderBrowserDialog1.SelectedPath = Application.StartupPath;
             }
             if (FolderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
@@ -481,6 +481,7 @@ namespace PageSpeedOptimizer.WinUI
         {
             AboutForm frmAbout = new AboutForm();
             frmAbout.ShowDialog();
+            frmAbout.Dispose();
         }
 
 
@@ -508,7 +509,7 @@ namespace PageSpeedOptimizer.WinUI
                 {
                     xx = str;
 
-                    if ((Operators.CompareString(System.IO.Path.GetExtension(xx), ".jpg", false) == 0) | (Operators.CompareString(System.IO.Path.GetExtension(xx), ".jpeg", false) == 0) | (Operators.CompareString(System.IO.Path.GetExtension(xx), ".png", false) == 0) | (Operators.CompareString(System.IO.Path.GetExtension(xx), ".gif", false) == 0))
+                    if ((Operators.CompareString(System.IO.Path.GetExtension(xx), ".jpg", true) == 0) | (Operators.CompareString(System.IO.Path.GetExtension(xx), ".jpeg", true) == 0) | (Operators.CompareString(System.IO.Path.GetExtension(xx), ".png", true) == 0) | (Operators.CompareString(System.IO.Path.GetExtension(xx), ".gif", true) == 0))
                     {
                         ProcessStartInfo PSI = new ProcessStartInfo();
                         PSI.FileName = "pagespeed_optimize_image.exe";
@@ -519,6 +520,7 @@ namespace PageSpeedOptimizer.WinUI
                         BytePrima += Prima;
                         Process PS = Process.Start(PSI);
                         PS.WaitForExit();
+                        PS.Dispose();
                         long Dopo = Conversions.ToLong(GetDimensione(xx));
                         System.Windows.Forms.Application.DoEvents();
                         TextBox1.AppendText(xx + ";" + Conversions.ToString(Prima) + ";" + Conversions.ToString(Dopo) + "\r\n");

@@ -130,6 +130,7 @@ namespace PageSpeedOptimizer.WinUI.Tests
                 Picture(Path.Combine(folder, "a.png"), ImageFormat.Png),
                 Picture(Path.Combine(Directory.CreateDirectory(Path.Combine(folder, "sub")).FullName, "b.jpg"), ImageFormat.Jpeg),
                 Picture(Path.Combine(folder, "sub", "c.gif"), ImageFormat.Gif),
+                Picture(Path.Combine(folder, "D.JPG"), ImageFormat.Jpeg),
             };
 
             form.txtPath.Text = Path.Combine(folder, "missing");
@@ -140,7 +141,7 @@ namespace PageSpeedOptimizer.WinUI.Tests
             Click(form.btnStart);
 
             string[][] lines = form.TextBox1.Lines.Where(l => l != "").Select(l => l.Split(';')).ToArray();
-            Assert.Equal(pictures, lines.Select(l => l[0]).OrderBy(p => p));
+            Assert.Equal(pictures.OrderBy(p => p), lines.Select(l => l[0]).OrderBy(p => p));
             long before = lines.Sum(l => long.Parse(l[1]));
             long after = lines.Sum(l => long.Parse(l[2]));
             foreach (string[] line in lines)
@@ -150,7 +151,7 @@ namespace PageSpeedOptimizer.WinUI.Tests
             }
             Assert.True(after < before);
             Assert.Equal("not a picture", File.ReadAllText(text));
-            Assert.Equal("File analizzati: 3 - Byte originali: " + before + " - Byte ottimizzati: " + after + " - Guadagno: " + (before - after), form.lblStato.Text);
+            Assert.Equal("File analizzati: 4 - Byte originali: " + before + " - Byte ottimizzati: " + after + " - Guadagno: " + (before - after), form.lblStato.Text);
             Assert.True(form.btnStart.Visible);
             Assert.False(form.btnStop.Visible);
             form.Close();
