@@ -504,26 +504,23 @@ namespace PageSpeedOptimizer.WinUI
                 }
 
                 // ...Elaboro prima tutti i file presenti nella cartella...
-                string xx;
-                foreach (string str in Directory.GetFiles(Path))
+                foreach (string PercorsoFile in Directory.GetFiles(Path))
                 {
-                    xx = str;
-
-                    if ((Operators.CompareString(System.IO.Path.GetExtension(xx), ".jpg", true) == 0) | (Operators.CompareString(System.IO.Path.GetExtension(xx), ".jpeg", true) == 0) | (Operators.CompareString(System.IO.Path.GetExtension(xx), ".png", true) == 0) | (Operators.CompareString(System.IO.Path.GetExtension(xx), ".gif", true) == 0))
+                    if ((Operators.CompareString(System.IO.Path.GetExtension(PercorsoFile), ".jpg", true) == 0) | (Operators.CompareString(System.IO.Path.GetExtension(PercorsoFile), ".jpeg", true) == 0) | (Operators.CompareString(System.IO.Path.GetExtension(PercorsoFile), ".png", true) == 0) | (Operators.CompareString(System.IO.Path.GetExtension(PercorsoFile), ".gif", true) == 0))
                     {
                         ProcessStartInfo PSI = new ProcessStartInfo();
                         PSI.FileName = "pagespeed_optimize_image.exe";
                         PSI.WindowStyle = ProcessWindowStyle.Hidden;
-                        PSI.Arguments = " \"" + xx + "\"  \"" + xx + "\"";
+                        PSI.Arguments = " \"" + PercorsoFile + "\"  \"" + PercorsoFile + "\"";
                         System.Windows.Forms.Application.DoEvents();
-                        long Prima = Conversions.ToLong(GetDimensione(xx));
+                        long Prima = Conversions.ToLong(GetDimensione(PercorsoFile));
                         BytePrima += Prima;
                         Process PS = Process.Start(PSI);
                         PS.WaitForExit();
                         PS.Dispose();
-                        long Dopo = Conversions.ToLong(GetDimensione(xx));
+                        long Dopo = Conversions.ToLong(GetDimensione(PercorsoFile));
                         System.Windows.Forms.Application.DoEvents();
-                        TextBox1.AppendText(xx + ";" + Conversions.ToString(Prima) + ";" + Conversions.ToString(Dopo) + "\r\n");
+                        TextBox1.AppendText(PercorsoFile + ";" + Conversions.ToString(Prima) + ";" + Conversions.ToString(Dopo) + "\r\n");
                         ByteDopo += Dopo;
                         Numero += 1L;
                         lblStato.Text = "File analizzati: " + Numero.ToString("d") + " - Byte originali: " + BytePrima.ToString("d") + " - Byte ottimizzati: " + ByteDopo.ToString("d") + " - Guadagno: " + (BytePrima - ByteDopo).ToString("d");
@@ -541,12 +538,10 @@ namespace PageSpeedOptimizer.WinUI
                 {
                     return;
                 }
-                string X;
                 foreach (string TestoPath in Directory.GetDirectories(Path))
                 {
-                    X = TestoPath;
                     System.Windows.Forms.Application.DoEvents();
-                    Esplora(X);
+                    Esplora(TestoPath);
                 }
             }
             catch (Exception ex)
