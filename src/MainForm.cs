@@ -487,7 +487,7 @@ namespace PageSpeedOptimizer.WinUI
 
         //--- FUNZIONI ---
 
-        private object GetDimensione(string Path)
+        private long GetDimensione(string Path)
         {
             FileInfo F = new FileInfo(Path);
             return F.Length;
@@ -513,12 +513,12 @@ namespace PageSpeedOptimizer.WinUI
                         PSI.WindowStyle = ProcessWindowStyle.Hidden;
                         PSI.Arguments = " \"" + PercorsoFile + "\"  \"" + PercorsoFile + "\"";
                         System.Windows.Forms.Application.DoEvents();
-                        long Prima = Conversions.ToLong(GetDimensione(PercorsoFile));
+                        long Prima = GetDimensione(PercorsoFile);
                         BytePrima += Prima;
                         Process PS = Process.Start(PSI);
                         PS.WaitForExit();
                         PS.Dispose();
-                        long Dopo = Conversions.ToLong(GetDimensione(PercorsoFile));
+                        long Dopo = GetDimensione(PercorsoFile);
                         System.Windows.Forms.Application.DoEvents();
                         TextBox1.AppendText(PercorsoFile + ";" + Conversions.ToString(Prima) + ";" + Conversions.ToString(Dopo) + "\r\n");
                         ByteDopo += Dopo;
