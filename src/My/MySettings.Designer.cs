@@ -15,7 +15,7 @@ namespace PageSpeedOptimizer.WinUI.My
     internal sealed class MySettings : ApplicationSettingsBase
     {
         private static bool addedHandler;
-        private static object addedHandlerLockObject = RuntimeHelpers.GetObjectValue(new object());
+        private static object addedHandlerLockObject = new object();
         private static MySettings defaultInstance = (MySettings) SettingsBase.Synchronized(new MySettings());
 
         [EditorBrowsable(EditorBrowsableState.Advanced), DebuggerNonUserCode]
@@ -33,9 +33,7 @@ namespace PageSpeedOptimizer.WinUI.My
             {
                 if (!addedHandler)
                 {
-                    object obj2 = addedHandlerLockObject;
-                    ObjectFlowControl.CheckForSyncLockOnValueType(obj2);
-                    lock (obj2)
+                    lock (addedHandlerLockObject)
                     {
                         if (!addedHandler)
                         {
